@@ -34,9 +34,8 @@ namespace DRAVATRO
             SmtpClient smtp = new SmtpClient();
             smtp.Host = Properties.Settings.Default.SmtpHost;
             smtp.EnableSsl = true;
-            smtp.UseDefaultCredentials = true;
             smtp.DeliveryMethod = SmtpDeliveryMethod.Network;
-            // Assigned after UseDefaultCredentials, so the settings user name is what is sent.
+            // The settings user name is what is sent.
             smtp.Credentials = new NetworkCredential(Properties.Settings.Default.SmtpUser, Constants.SMTP_PWD);
             smtp.Port = Properties.Settings.Default.SmtpPort;
             smtp.Send(mail);

@@ -82,4 +82,31 @@ namespace DRAVATRO
 		}
 		public PageOrientation Orientation { get; set; }
 	}
+
+	public enum ExcelAlignment
+	{
+		Default,
+		Left,
+		Center,
+		Right
+	}
+
+	public enum ExcelFormat
+	{
+		Default,
+		Heltal,
+		Decimaltal_0,
+		Decimaltal_2,
+		Decimaltal_10,
+		Hyperlink
+	}
+
+	public enum ExcelFontStyle
+	{
+		Plain,
+		Bold,
+		Italic,
+		ItalicBold,
+		Hyperlink
+	}
 }

@@ -252,4 +252,12 @@ namespace DRAVATRO
 		}
 	}
 
+	internal static class IntExtensions
+	{
+		internal static String ToStringLookup(this int value)
+		{
+			return value.ToString();
+		}
+	}
+
 }
