@@ -181,7 +181,7 @@ namespace DRAVATRO
             string fil = string.Format("{0}{1}{2}-{3} {4}.png", katalog, Path.DirectorySeparatorChar,
                 rh.HamtaVarde(rad, Constants.MEDLEMSNR), rh.HamtaVarde(rad, Constants.FORNAMN), rh.HamtaVarde(rad, Constants.EFTERNAMN));
             using (QRCodeGenerator generator = new QRCodeGenerator())
-            using (QRCodeData data = generator.CreateQrCode(string.Join(Environment.NewLine, rader), QRCodeGenerator.ECCLevel.Q, true))
+            using (QRCodeData data = generator.CreateQrCode(string.Join(Environment.NewLine, rader), QRCodeGenerator.ECCLevel.Q, true, false, QRCodeGenerator.EciMode.Utf8))
             using (QRCode qrCode = new QRCode(data))
             using (Bitmap bild = qrCode.GetGraphic(Constants.PDF_STORLEK))
             {

@@ -117,7 +117,7 @@ namespace DRAVATRO
                     // are shown together. Otherwise the label PDF itself is opened.
                     directory = Path.GetDirectoryName(directory);
                 }
-                Process.Start(directory);
+                MUtil.getInstance().Oppna(directory);
             }
         }
 

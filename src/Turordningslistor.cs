@@ -157,8 +157,8 @@ namespace DRAVATRO
             }
             else
             {
-                // Opens the saved file with the program Windows associates with .xlsx.
-                Process.Start((string)e.Result);
+                // Opens the saved file with the program the system associates with .xlsx.
+                MUtil.getInstance().Oppna((string)e.Result);
             }
         }
 

@@ -2,6 +2,7 @@ using log4net;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Text;
@@ -117,6 +118,18 @@ namespace DRAVATRO
 				}
 			}
 			return strList;
+		}
+
+		/// <summary>
+		/// Opens the file or folder with the program the system associates with it. Mono on Linux
+		/// finds xdg-open for Process.Start(file) but never runs it, so there it is called by name.
+		/// </summary>
+		internal void Oppna(String sokvag)
+		{
+			if (Environment.OSVersion.Platform == PlatformID.Unix)
+				Process.Start("xdg-open", "\"" + sokvag + "\"");
+			else
+				Process.Start(sokvag);
 		}
 
 		public String getFileName(String dir, String file)
