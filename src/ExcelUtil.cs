@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
@@ -585,7 +584,7 @@ namespace DRAVATRO
             string file = ExcelTmpPath + Path.DirectorySeparatorChar + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".xlsx";
             SparaSomExcelOpenXml_Impl(file, worksheets, options);
             // Opens the file with the program associated with .xlsx.
-            Process.Start(file);
+            MUtil.getInstance().Oppna(file);
         }
 
         public void VisaSomExcel(ExcelWorksheet[] worksheets)

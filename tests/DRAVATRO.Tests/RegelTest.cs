@@ -54,5 +54,19 @@ namespace DRAVATRO.Tests
 
             Assert.Equal(range, ExcelUtil.getInstance().getExcelAsArray(fil));
         }
+
+        [Fact]
+        public void VisaSomExcelOppnarArbetsboken()
+        {
+            string[][] range = { new[] { "Båt", "Ägare" }, new[] { "Laser", "Bengt Åström" }, new[] { "Jolle", "Örjan Ek" } };
+            string oppnat = Fonster.FangaXdgOpen();
+
+            ExcelUtil.getInstance().VisaSomExcel(new[] { new ExcelWorksheet { Namn = "Båtar", Range = range } });
+
+            Fonster.VantaTills(() => File.ReadAllText(oppnat).Contains(".xlsx"));
+            string fil = File.ReadAllText(oppnat).Trim();
+            Assert.True(File.Exists(fil), fil);
+            Assert.Equal(range, ExcelUtil.getInstance().getExcelAsArray(fil));
+        }
     }
 }
