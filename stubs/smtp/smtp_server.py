@@ -43,9 +43,11 @@ def authenticate(server, session, envelope, mechanism, auth_data):
 
 
 def tls_context(folder):
+    # Each start names its own subject: cert-sync drops a trusted certificate of the same subject
+    # from Mono's BTLS store without adding the new one, so a second start would not be trusted.
     cert, key = os.path.join(folder, "cert.pem"), os.path.join(folder, "key.pem")
     subprocess.run(["openssl", "req", "-x509", "-newkey", "rsa:2048", "-nodes", "-days", "30",
-                    "-keyout", key, "-out", cert, "-subj", "/CN=localhost",
+                    "-keyout", key, "-out", cert, "-subj", "/CN=localhost/O=" + os.path.basename(folder),
                     "-addext", "subjectAltName=DNS:localhost,IP:127.0.0.1"],
                    check=True, stdout=subprocess.DEVNULL, stderr=subprocess.DEVNULL)
     subprocess.run(["cert-sync", "--user", cert], check=True, stdout=subprocess.DEVNULL)
