@@ -38,7 +38,9 @@ namespace DRAVATRO
             // The settings user name is what is sent.
             smtp.Credentials = new NetworkCredential(Properties.Settings.Default.SmtpUser, Constants.SMTP_PWD);
             smtp.Port = Properties.Settings.Default.SmtpPort;
-            smtp.Send(mail);
+            // Disposing the mail closes its attached files again.
+            using (mail)
+                smtp.Send(mail);
         }
     }
 }

@@ -72,8 +72,8 @@ namespace DRAVATRO
             // ReadWrite sharing lets a file that another process holds open for writing still be
             // read.
             using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var document = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(stream, false))
             {
-                var document = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(stream, false);
                 DocumentFormat.OpenXml.Packaging.WorkbookPart workbookPart = document.WorkbookPart;
 
                 DocumentFormat.OpenXml.Packaging.SharedStringTablePart sstPart = workbookPart.GetPartsOfType<DocumentFormat.OpenXml.Packaging.SharedStringTablePart>().FirstOrDefault();
@@ -209,7 +209,8 @@ namespace DRAVATRO
             }
 
             int? columnIndex = 0;
-            var split = Regex.Split(columnName, "([A-Z]+)");
+            // One part per letter, so "AB" splits into "A" and "B".
+            var split = Regex.Split(columnName, "([A-Z])");
             split = split.Where(s => !String.IsNullOrEmpty(s)).ToArray();
 
             if (split.Count() <= 2)
@@ -222,7 +223,7 @@ namespace DRAVATRO
 
                     // Single letters map from 0: "A" gives 0 and "C" gives 2. Characters not in
                     // Letters add nothing.
-                    int? temp = Letters.IndexOf(chars.ElementAt(_index));
+                    int? temp = Letters.IndexOf(chars.ElementAt(0));
                     if (temp != -1)
                     {
                         if (_index == 0 && split.Count() == 2)
@@ -355,7 +356,7 @@ namespace DRAVATRO
                                     DataType = getDataType(_cellStyle.Format),
                                     StyleIndex = customStylesheet.getStyleIndex(_cellStyle.Alignment, _cellStyle.Format, _cellStyle.FontStyle),
                                     CellReference = GetColumnName(row_index, ii),
-                                    CellFormula = _cellStyle.Format == ExcelFormat.Hyperlink ? new CellFormula("HyperLink(\"" + _linkLabel + "\",\"" + _cellValue + "\")") : null
+                                    CellFormula = _cellStyle.Format == ExcelFormat.Hyperlink ? new CellFormula("HyperLink(\"" + _linkLabel.Replace("\"", "\"\"") + "\",\"" + _cellValue.Replace("\"", "\"\"") + "\")") : null
                                 });
                             }
                             catch (Exception err)
@@ -849,6 +850,7 @@ namespace DRAVATRO
                 Max = columnIndex;
                 Width = columnWidth;
                 CustomWidth = true;
+                Style = style;
             }
         }
     }

@@ -49,7 +49,7 @@ namespace DRAVATRO
 
         /// <summary>
         /// Runs the work on a background worker with the wait cursor; what it reports goes on the
-        /// log board.
+        /// log board. The work reads the window's controls through Invoke, on the window's thread.
         /// </summary>
         private void StartaArbete(DoWorkEventHandler arbete, RunWorkerCompletedEventHandler klart, object argument)
         {
@@ -113,14 +113,15 @@ namespace DRAVATRO
         private void BwSkapaQRKoder_DoWork(object sender, DoWorkEventArgs e)
         {
             RangeHandler rh = MUtil.getInstance().GetRangeHandler(Constants.QRCODE_MATRIKEL);
-            string katalog = SkapaKatalog();
-            List<string> valdaFalt = ValdaFalt();
+            string katalog = (string)Invoke(new Func<string>(SkapaKatalog));
+            List<string> valdaFalt = (List<string>)Invoke(new Func<List<string>>(ValdaFalt));
+            bool rubriker = (bool)Invoke(new Func<bool>(() => cbxInkluderaRubriker.Checked));
             // Rad 0 är rubrikraden.
             for (int i = 1; i < rh.Range.Length; i++)
             {
-                SkapaQRKod(rh, rh.Range[i], katalog, valdaFalt);
+                SkapaQRKod(rh, rh.Range[i], katalog, valdaFalt, rubriker);
             }
-            SparaInstallningar();
+            Invoke((MethodInvoker)SparaInstallningar);
             ((BackgroundWorker)sender).ReportProgress(0, string.Format("{0} QR-koder skapade i {1}", rh.Range.Length - 1, katalog));
         }
 
@@ -133,8 +134,11 @@ namespace DRAVATRO
         {
             BackgroundWorker bw = (BackgroundWorker)sender;
             RangeHandler rh = MUtil.getInstance().GetRangeHandler(Constants.QRCODE_MATRIKEL);
-            string katalog = SkapaKatalog();
-            List<string> valdaFalt = ValdaFalt();
+            string katalog = (string)Invoke(new Func<string>(SkapaKatalog));
+            List<string> valdaFalt = (List<string>)Invoke(new Func<List<string>>(ValdaFalt));
+            bool rubriker = (bool)Invoke(new Func<bool>(() => cbxInkluderaRubriker.Checked));
+            // Avsändare, avsändarens epost, rubrik och meddelande.
+            string[] brev = (string[])Invoke(new Func<string[]>(() => new[] { tbFromName.Text, tbFromEpost.Text, tbRubrik.Text, tbMeddelande.Text }));
             for (int i = 1; i < rh.Range.Length; i++)
             {
                 string[] rad = rh.Range[i];
@@ -142,8 +146,8 @@ namespace DRAVATRO
                 // Ett misslyckat utskick stoppar inte resten.
                 try
                 {
-                    string png = SkapaQRKod(rh, rad, katalog, valdaFalt);
-                    new EpostSkickare().sendMail(tbFromName.Text, tbFromEpost.Text, epost, tbRubrik.Text, MUtil.getInstance().FixaTillText(rad, tbMeddelande.Text), new[] { png });
+                    string png = SkapaQRKod(rh, rad, katalog, valdaFalt, rubriker);
+                    new EpostSkickare().sendMail(brev[0], brev[1], epost, brev[2], MUtil.getInstance().FixaTillText(rad, brev[3]), new[] { png });
                     bw.ReportProgress(0, string.Format("Skickat till {0}", epost));
                 }
                 catch (Exception ex)
@@ -151,7 +155,7 @@ namespace DRAVATRO
                     bw.ReportProgress(0, string.Format("Kunde inte skicka till medlem {0} ({1}): {2}", rh.HamtaVarde(rad, Constants.MEDLEMSNR), epost, ex.Message));
                 }
             }
-            SparaInstallningar();
+            Invoke((MethodInvoker)SparaInstallningar);
         }
 
         /// <summary>
@@ -170,12 +174,12 @@ namespace DRAVATRO
         /// headings are included. The file name starts with the member number and a '-', which
         /// SkapaPdf reads back.
         /// </summary>
-        private string SkapaQRKod(RangeHandler rh, string[] rad, string katalog, List<string> valdaFalt)
+        private string SkapaQRKod(RangeHandler rh, string[] rad, string katalog, List<string> valdaFalt, bool rubriker)
         {
             List<string> rader = new List<string>();
             foreach (string falt in valdaFalt)
             {
-                rader.Add((cbxInkluderaRubriker.Checked ? falt + ": " : string.Empty) + rh.HamtaVarde(rad, falt));
+                rader.Add((rubriker ? falt + ": " : string.Empty) + rh.HamtaVarde(rad, falt));
             }
 
             string fil = string.Format("{0}{1}{2}-{3} {4}.png", katalog, Path.DirectorySeparatorChar,

@@ -50,6 +50,10 @@ namespace DRAVATRO
         internal string[] HamtaRad(string kolumn, string varde) 
         {
             int index = GetIndex(kolumn);
+            // A column that is not among the headings matches no row.
+            if (index == -1)
+                return null;
+
             foreach (var r in mRange)
             {
                 // Values must match exactly, including case. The heading row is searched too.

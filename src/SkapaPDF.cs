@@ -127,12 +127,14 @@ namespace DRAVATRO
             uint kolumn;
             int antalKopior;
 
-            int.TryParse(tbAntalkopior.Text, out antalKopior);
-            uint.TryParse(tbRad.Text, out rad);
-            uint.TryParse(tbKolumn.Text, out kolumn);
-            // A zero or unparsable value becomes 1. rad and kolumn are parsed as uint, so negative
-            // text also ends up as 1.
-            if (antalKopior == 0)
+            // The text boxes and check box belong to the window's thread, so this worker reads
+            // them there.
+            int.TryParse((string)Invoke(new Func<string>(() => tbAntalkopior.Text)), out antalKopior);
+            uint.TryParse((string)Invoke(new Func<string>(() => tbRad.Text)), out rad);
+            uint.TryParse((string)Invoke(new Func<string>(() => tbKolumn.Text)), out kolumn);
+            // A zero, negative or unparsable value becomes 1, and so does a kolumn past the last
+            // column. rad and kolumn are parsed as uint, so negative text also ends up as 1.
+            if (antalKopior < 1)
             {
                 antalKopior = 1;
             }
@@ -143,15 +145,16 @@ namespace DRAVATRO
             // rad is mapped to its table row here. kolumn is mapped per cell inside the loop,
             // because colNo is compared against NO_OF_COLUMNS in logical numbers.
             rad = getColumnOrRowNo(rad);
-            if (kolumn == 0)
+            if (kolumn == 0 || kolumn > NO_OF_COLUMNS)
             {
                 kolumn = 1;
             }
 
-            var filer = Directory.GetFiles(tbSource.Text, "*.png");
+            string katalog = (string)Invoke(new Func<string>(() => tbSource.Text));
+            var filer = Directory.GetFiles(katalog, "*.png");
 
             string dateString = string.Format("{0:yyyyMMdd_HHmm}", DateTime.Now);
-            var utskriftDirectory = $"{tbSource.Text}{Path.DirectorySeparatorChar}För utskrift";
+            var utskriftDirectory = $"{katalog}{Path.DirectorySeparatorChar}För utskrift";
             if (!Directory.Exists(utskriftDirectory))
             {
                 Directory.CreateDirectory(utskriftDirectory);
@@ -191,6 +194,14 @@ namespace DRAVATRO
                                     }
                                 }
                             });
+
+                            // The rows above the start row get empty cells, so that they keep
+                            // their height.
+                            for (uint r = 1; r < rad; r += 2)
+                            {
+                                table.Cell().Row(r).Column(1).Element(Block).Text(string.Empty);
+                                table.Cell().Row(r + 1).Column(1).Element(SpaceBlock).Text(string.Empty);
+                            }
 
                             uint rowNo = rad;
                             uint colNo = kolumn;
@@ -235,15 +246,15 @@ namespace DRAVATRO
                 });
             }).GeneratePdf(pdfFile);
 
-            if (cbxSkapaBrev.Checked)
+            if ((bool)Invoke(new Func<bool>(() => cbxSkapaBrev.Checked)))
             {
                 // Letters use the same file list as the label sheet but one letter per file,
                 // whatever the copy count.
-                SkapaBrev(utskriftDirectory, filer, tbMeddelande.Text, dateString);
+                SkapaBrev(utskriftDirectory, filer, (string)Invoke(new Func<string>(() => tbMeddelande.Text)), dateString);
             }
             // Settings are saved only after all PDFs have been written. If generation throws, the
             // previous settings stay.
-            SparaInstallningar();
+            Invoke((MethodInvoker)SparaInstallningar);
 
             e.Result = pdfFile;
         }

@@ -60,11 +60,18 @@ namespace DRAVATRO
 
         /// <summary>
         /// The filter text is used as a case-insensitive regular expression, not a literal
-        /// substring.
+        /// substring. Text that is not yet a whole expression, such as "(", matches nothing.
         /// </summary>
         private static bool Match(string str, string match)
         {
-            return Regex.IsMatch(str, match, RegexOptions.IgnoreCase);
+            try
+            {
+                return Regex.IsMatch(str, match, RegexOptions.IgnoreCase);
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
         }
 
         private void FyllTeckningslista()
@@ -170,16 +177,21 @@ namespace DRAVATRO
             List<int> valdaFalt = new List<int>();
             // valdaFalt holds register column indexes in the order of the field grid, and that
             // order sets the export columns.
-            for (int row = 0; row < gwFalt.Rows.Count; row++)
+            // The grids, text boxes and check box belong to the window's thread, so this worker
+            // reads them there.
+            Invoke((MethodInvoker)delegate
             {
-                if((bool)gwFalt.Rows[row].Cells[0].Value)
+                for (int row = 0; row < gwFalt.Rows.Count; row++)
                 {
-                    valdaFalt.Add(rh.GetIndex((string)gwFalt.Rows[row].Cells[1].Value));
+                    if((bool)gwFalt.Rows[row].Cells[0].Value)
+                    {
+                        valdaFalt.Add(rh.GetIndex((string)gwFalt.Rows[row].Cells[1].Value));
+                    }
                 }
-            }
+            });
 
             // Mapp att skapa upp.
-            string path = GetTargetDir(tbSource.Text);
+            string path = GetTargetDir((string)Invoke(new Func<string>(() => tbSource.Text)));
             if(!System.IO.Directory.Exists(path))
             {
                 // The output folder is named Turordningslistor and sits next to the register file.
@@ -198,36 +210,40 @@ namespace DRAVATRO
             
             string datum = string.Empty;
             bool idag = false;
-            for (int i = 0; i < gwMedlemmar.Rows.Count; i++)
+            Invoke((MethodInvoker)delegate
             {
-                List<string> brad = new List<string>();
-                string rdatum = (string)gwMedlemmar.Rows[i].Cells[0].Value;
-                if (string.IsNullOrEmpty(datum))
+                for (int i = 0; i < gwMedlemmar.Rows.Count; i++)
                 {
-                    datum = rdatum;
-                }
-
-                // Once two rows have different dates, the list counts as mixed and the current
-                // time names it.
-                if (datum != rdatum)
-                {
-                    idag = true;
-                }
-                string medlemsnr = (string)gwMedlemmar.Rows[i].Cells[1].Value;
-                string[] rad = rh.HamtaRad(Constants.MEDLEMSNR, medlemsnr);
-                // A sign-up whose member number has no match in the register gets no output row.
-                if (rad != null)
-                {
-                    brad.Add("");
-                    // Hämta data för kryssade fält.
-                    foreach(int y in valdaFalt)
+                    List<string> brad = new List<string>();
+                    string rdatum = (string)gwMedlemmar.Rows[i].Cells[0].Value;
+                    if (string.IsNullOrEmpty(datum))
                     {
-                        brad.Add(rad[y] ?? "");
+                        datum = rdatum;
                     }
 
-                    bla.Add(brad);
+                    // Once two rows have different dates, the list counts as mixed and the current
+                    // time names it.
+                    if (datum != rdatum)
+                    {
+                        idag = true;
+                    }
+                    string medlemsnr = (string)gwMedlemmar.Rows[i].Cells[1].Value;
+                    string[] rad = rh.HamtaRad(Constants.MEDLEMSNR, medlemsnr);
+                    // A sign-up whose member number has no match in the register gets no output
+                    // row.
+                    if (rad != null)
+                    {
+                        brad.Add("");
+                        // Hämta data för kryssade fält.
+                        foreach(int y in valdaFalt)
+                        {
+                            brad.Add(rad[y] ?? "");
+                        }
+
+                        bla.Add(brad);
+                    }
                 }
-            }
+            });
 
             string[][] ignat = new string[bla.Count][];
             for(int u = 0; u < bla.Count; u++)
@@ -239,7 +255,7 @@ namespace DRAVATRO
             // Example: if every row has date D, the file is "D Slamkrypare.xlsx". With mixed dates
             // the name uses yyyyMMdd_HHmm and the sheet is called Turordningslista.
             string datumstr = idag ? DateTime.Now.ToString("yyyyMMdd_HHmm") : datum;
-            string typ = cbxSlamkrypare.Checked ? "Slamkrypare" : "Trailer";
+            string typ = (bool)Invoke(new Func<bool>(() => cbxSlamkrypare.Checked)) ? "Slamkrypare" : "Trailer";
             string worksheetname = idag ? "Turordningslista" : datum + " " + typ;
             xw[0] = new ExcelWorksheet { Range = ignat, Namn = worksheetname };
 
@@ -247,7 +263,7 @@ namespace DRAVATRO
             ExcelUtil.getInstance().SparaSomExcel(filename, xw);
             // Settings are saved only after the spreadsheet is written, so a failed export leaves
             // the stored choices unchanged.
-            SparaInstallningar();
+            Invoke((MethodInvoker)SparaInstallningar);
             e.Result = filename;
         }
 

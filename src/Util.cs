@@ -153,7 +153,7 @@ namespace DRAVATRO
 
 		public String GetConfigValue(String key)
 		{
-			foreach(ConfigSetting cs in GetUserSettings())
+			foreach(ConfigSetting cs in GetUserSettings() ?? new ConfigSetting[0])
 			{
 				if (cs.Key == key)
 				{
@@ -170,6 +170,9 @@ namespace DRAVATRO
 			{
 				List<ConfigSetting> newsettings = new List<ConfigSetting>();
 				var settings = GetUserSettings();
+				// A settings file that cannot be read now is left as it is, not written over.
+				if (settings == null)
+					return;
 				bool bFound = false;
 				for (int i = 0; i < settings.Length; i++)
 				{
@@ -221,7 +224,8 @@ namespace DRAVATRO
 				List<ConfigSetting> settings = new List<ConfigSetting>();
 				foreach (String line in lines)
 				{
-					String[] lineparts = line.Split(new char[] { '#' });
+					// Only the first '#' divides, so a value may hold '#' itself.
+					String[] lineparts = line.Split(new char[] { '#' }, 2);
 					try
 					{
 						// Lines without '#' throw here and are skipped.
@@ -236,7 +240,8 @@ namespace DRAVATRO
 			catch (Exception)
 			{
 			}
-			return new ConfigSetting[0];
+			// The file is there but could not be read.
+			return null;
 		}
 
 	}

@@ -120,8 +120,9 @@ namespace DRAVATRO.Tests
                 Klicka(form, "btnSkapaPdf");
                 SkapaPdf pdf = OppnatFonster<SkapaPdf>();
                 Assert.Equal(katalog, Kontroll<TextBox>(pdf, "tbSource").Text);
-                // 3 x 25 codes make 11 rows of 7: ten fill the first sheet.
+                // 3 x 25 codes make 11 rows of 7; from row 3, rows 3 to 10 fill the first sheet.
                 Kontroll<TextBox>(pdf, "tbAntalkopior").Text = "25";
+                Kontroll<TextBox>(pdf, "tbRad").Text = "3";
                 Kontroll<CheckBox>(pdf, "cbxSkapaBrev").Checked = true;
                 Kontroll<TextBox>(pdf, "tbMeddelande").Text = "Hej [Förnamn]!";
                 string utskrift = Path.Combine(katalog, "För utskrift");
@@ -132,6 +133,7 @@ namespace DRAVATRO.Tests
                 string etiketter = Directory.GetFiles(utskrift, "*-QRKoder.pdf").Single();
                 string brev = Directory.GetFiles(utskrift, "*-Brev 1.pdf").Single();
                 Assert.Equal(2, PdfReader.Open(etiketter, PdfDocumentOpenMode.Import).PageCount);
+                Assert.Equal(2 + 8 * 7, Kor("pdfimages", "-list -f 1 -l 1 \"" + etiketter + "\"").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length);
                 Assert.Equal(3, PdfReader.Open(brev, PdfDocumentOpenMode.Import).PageCount);
                 string text = Kor("pdftotext", "\"" + brev + "\" -");
                 Assert.Contains("Hej Anna!", text);

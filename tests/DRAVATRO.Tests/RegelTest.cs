@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
 using Xunit;
 
 namespace DRAVATRO.Tests
@@ -13,6 +15,7 @@ namespace DRAVATRO.Tests
 
             Assert.Equal("Bengt", rh.HamtaRad(Constants.MEDLEMSNR, "102")[1]);
             Assert.Null(rh.HamtaRad(Constants.MEDLEMSNR, "999"));
+            Assert.Null(rh.HamtaRad("Saknas", "102"));
             Assert.Equal(6, rh.GetIndex("EPOST"));
             Assert.Equal(-1, rh.GetIndex("Saknas"));
             Assert.Equal("Laser", rh.HamtaVarde(Fonster.Matrikel[2], "båt"));
@@ -51,6 +54,11 @@ namespace DRAVATRO.Tests
             string fil = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");
 
             ExcelUtil.getInstance().SparaSomExcel(fil, new[] { new ExcelWorksheet { Namn = "Blad", Range = range } });
+            // Excel leaves empty cells out, as here AA2.
+            using (SpreadsheetDocument dokument = SpreadsheetDocument.Open(fil, true))
+            {
+                dokument.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<Cell>().Single(c => c.CellValue.Text == "").Remove();
+            }
 
             Assert.Equal(range, ExcelUtil.getInstance().getExcelAsArray(fil));
         }

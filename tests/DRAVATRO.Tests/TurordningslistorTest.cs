@@ -49,6 +49,9 @@ namespace DRAVATRO.Tests
                 Kontroll<DataGridView>(form, "gwFalt").Rows[6].Cells[0].Value = true;
 
                 TextBox filter = Kontroll<TextBox>(form, "tbFiltrera");
+                filter.Text = "(";
+                SlappTangent(filter);
+                Assert.Equal("0", Kontroll<Label>(form, "lblAntalFiltrerade").Text);
                 filter.Text = "anna|BENGT|^999$";
                 SlappTangent(filter);
                 Assert.Equal("3", Kontroll<Label>(form, "lblAntalFiltrerade").Text);
