@@ -292,7 +292,7 @@ namespace DRAVATRO
                 var customStylesheet = new CustomStylesheet();
 
                 var stylesheetPart = workbookpart.AddNewPart<WorkbookStylesPart>();
-                stylesheetPart.Stylesheet = (Stylesheet)customStylesheet;
+                stylesheetPart.Stylesheet = customStylesheet;
                 stylesheetPart.Stylesheet.Save();
 
                 // Add a WorksheetPart to the WorkbookPart.
@@ -325,11 +325,6 @@ namespace DRAVATRO
 
                     foreach (string[] _row in sheet.Range)
                     {
-                        if (sheet.Rows != null && sheet.Rows.Length >= row_index)
-                        {
-                            var _excelRow = sheet.Rows[row_index - 1];
-                        }
-
                         Row newRow = new Row();
                         for (int ii = 0; ii < _row.Length; ii++)
                         {
@@ -386,7 +381,7 @@ namespace DRAVATRO
 
                     // Sheet names are limited to 31 characters. A longer name keeps 28 of them and
                     // adds "...", giving 31.
-                    if (SheetName.Length > 31)
+                    if (SheetName.Length > Constants.EXCEL_MAX_SHEETNAME_LENGTH)
                     {
                         SheetName = String.Format("{0}...", SheetName.Substring(0, 28)); // Max 31 symboler
                     }
@@ -549,15 +544,15 @@ namespace DRAVATRO
                 // Bijective base 26 over the 1-based number, so 1 gives "A", 26 gives "Z" and 27
                 // gives "AA". The loop start is the length of the name minus one. For 27 that is
                 // floor(log(700) / log(26)) - 1 = 1.
-                for (int i = (int)(Math.Log((double)(25 * (num + 1))) / Math.Log((double)26)) - 1; i >= 0; i--)
+                for (int i = (int)(Math.Log(25 * (num + 1)) / Math.Log(26)) - 1; i >= 0; i--)
                 {
                     // num2 is how many names are shorter than i + 1 letters, that is 26 + … +
                     // 26^i. For i = 1 it is 26, so num 27 gives (27 - 26 - 1) / 26 = 0, which is
                     // 'A', and then 26 % 26 = 0, which is 'A' again.
-                    num2 = (int)(((Math.Pow((double)26, (double)(i + 1)) - 1.0) / 25.0) - 1.0);
+                    num2 = (int)(((Math.Pow(26, i + 1) - 1.0) / 25.0) - 1.0);
                     if (num > num2)
                     {
-                        sb.Append(Convert.ToChar(((int)((num - num2 - 1) / Math.Pow((double)26, (double)i) % 26.0)) + 65));
+                        sb.Append(Convert.ToChar(((int)((num - num2 - 1) / Math.Pow(26, i) % 26.0)) + 65));
                     }
                 }
                 str = sb.ToString();
@@ -734,7 +729,6 @@ namespace DRAVATRO
                 this.CellStyleFormats.Append(new CellFormat());
 
                 this.CellFormats = new CellFormats();
-                UInt32 styleIndex = 0;
                 // One CellFormat per alignment × format × font style, so every combination that
                 // getStyleIndex can ask for already has an index. The style index is its position
                 // in CellFormats.
@@ -755,7 +749,6 @@ namespace DRAVATRO
                                 ApplyFill = false
                             });
                             styleIndexes[getKey(_alignment, _format, _fontstyle)] = (UInt32)CellFormats.ChildElements.Count - 1;
-                            styleIndex++;
                         }
                 // The count is set only after every format has been appended.
                 this.CellFormats.Count = (UInt32)this.CellFormats.ChildElements.Count;
