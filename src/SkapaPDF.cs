@@ -261,8 +261,6 @@ namespace DRAVATRO
 
         private void SkapaBrev(string utskriftDirectory, string[] filer, string meddelande, string dateString)
         {
-            _ = MUtil.getInstance().GetRangeHandler(Constants.QRCODE_MATRIKEL).Range;
-
             // skapar undersekvenser med max 240 poster
             var chunks = filer.Select((s, i) => new { Value = s, Index = i }).GroupBy(x => x.Index / 240).Select(grp => grp.Select(x => x.Value).ToArray()).ToArray();
             for (int i = 0; i < chunks.Length; i++)

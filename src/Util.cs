@@ -216,7 +216,7 @@ namespace DRAVATRO
 			{
 				String file = GetUserConfigPath();
 
-				if (!File.Exists(file) && !File.Exists(file))
+				if (!File.Exists(file))
 				{
 					return new ConfigSetting[0];
 				}
