@@ -223,13 +223,13 @@ namespace DRAVATRO
 
                     // Single letters map from 0: "A" gives 0 and "C" gives 2. Characters not in
                     // Letters add nothing.
-                    int? temp = Letters.IndexOf(chars.ElementAt(0));
-                    if (temp != -1)
+                    int? letterIndex = Letters.IndexOf(chars.ElementAt(0));
+                    if (letterIndex != -1)
                     {
                         if (_index == 0 && split.Count() == 2)
-                            columnIndex = columnIndex == null ? (temp + 1) * 26 : columnIndex + ((temp + 1) * 26);
+                            columnIndex = columnIndex == null ? (letterIndex + 1) * 26 : columnIndex + ((letterIndex + 1) * 26);
                         else
-                            columnIndex = columnIndex == null ? temp : columnIndex + temp;
+                            columnIndex = columnIndex == null ? letterIndex : columnIndex + letterIndex;
                     }
                     _index++;
                 }
@@ -532,34 +532,34 @@ namespace DRAVATRO
 
         internal string GetColumnName(int row, int col)
         {
-            int num = col + 1;
-            string str;
+            int columnNumber = col + 1;
+            string name;
 
             // The cache is keyed by column only, because the row number is appended after the
             // lookup.
-            if (!mColumnNameCache.TryGetValue(num, out str))
+            if (!mColumnNameCache.TryGetValue(columnNumber, out name))
             {
                 StringBuilder sb = new StringBuilder();
-                int num2 = 0;
+                int shorterNames = 0;
                 // Bijective base 26 over the 1-based number, so 1 gives "A", 26 gives "Z" and 27
                 // gives "AA". The loop start is the length of the name minus one. For 27 that is
                 // floor(log(700) / log(26)) - 1 = 1.
-                for (int i = (int)(Math.Log(25 * (num + 1)) / Math.Log(26)) - 1; i >= 0; i--)
+                for (int i = (int)(Math.Log(25 * (columnNumber + 1)) / Math.Log(26)) - 1; i >= 0; i--)
                 {
-                    // num2 is how many names are shorter than i + 1 letters, that is 26 + … +
-                    // 26^i. For i = 1 it is 26, so num 27 gives (27 - 26 - 1) / 26 = 0, which is
-                    // 'A', and then 26 % 26 = 0, which is 'A' again.
-                    num2 = (int)(((Math.Pow(26, i + 1) - 1.0) / 25.0) - 1.0);
-                    if (num > num2)
+                    // shorterNames is how many names are shorter than i + 1 letters, that is 26 +
+                    // … + 26^i. For i = 1 it is 26, so columnNumber 27 gives (27 - 26 - 1) / 26 =
+                    // 0, which is 'A', and then 26 % 26 = 0, which is 'A' again.
+                    shorterNames = (int)(((Math.Pow(26, i + 1) - 1.0) / 25.0) - 1.0);
+                    if (columnNumber > shorterNames)
                     {
-                        sb.Append(Convert.ToChar(((int)((num - num2 - 1) / Math.Pow(26, i) % 26.0)) + 65));
+                        sb.Append(Convert.ToChar(((int)((columnNumber - shorterNames - 1) / Math.Pow(26, i) % 26.0)) + 65));
                     }
                 }
-                str = sb.ToString();
-                mColumnNameCache[num] = str;
+                name = sb.ToString();
+                mColumnNameCache[columnNumber] = name;
             }
 
-            return str + row.ToStringLookup();
+            return name + row.ToStringLookup();
         }
 
         [Obsolete]
@@ -601,17 +601,17 @@ namespace DRAVATRO
             get
             {
                 var folderPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
-                var folderPath2 = folderPath + Path.DirectorySeparatorChar + ".exceltemp";
-                if (!Directory.Exists(folderPath2))
-                    Directory.CreateDirectory(folderPath2);
+                var excelTmpPath = folderPath + Path.DirectorySeparatorChar + ".exceltemp";
+                if (!Directory.Exists(excelTmpPath))
+                    Directory.CreateDirectory(excelTmpPath);
 
-                var files = Directory.GetFiles(folderPath2);
+                var files = Directory.GetFiles(excelTmpPath);
 
-                foreach (var File in files)
+                foreach (var file in files)
                 {
                     try
                     {
-                        System.IO.File.Delete(File);
+                        File.Delete(file);
                     }
                     catch (Exception)
                     {
@@ -619,7 +619,7 @@ namespace DRAVATRO
                     }
                 }
 
-                return folderPath2;
+                return excelTmpPath;
             }
         }
 

@@ -28,7 +28,7 @@ namespace DRAVATRO
             this.tbFiltrera = new System.Windows.Forms.TextBox();
             this.lblFiltrera = new System.Windows.Forms.Label();
             this.lblMatrikel = new System.Windows.Forms.Label();
-            this.btnSkapQRCode = new System.Windows.Forms.Button();
+            this.btnSkapaTurordningslista = new System.Windows.Forms.Button();
             this.lblAntal = new System.Windows.Forms.Label();
             this.lblAntalFiltrerade = new System.Windows.Forms.Label();
             this.lblTeckningslista = new System.Windows.Forms.Label();
@@ -144,15 +144,15 @@ namespace DRAVATRO
             this.lblMatrikel.TabIndex = 9;
             this.lblMatrikel.Text = "Matrikel";
             // 
-            // btnSkapQRCode
+            // btnSkapaTurordningslista
             // 
-            this.btnSkapQRCode.Location = new System.Drawing.Point(695, 503);
-            this.btnSkapQRCode.Name = "btnSkapQRCode";
-            this.btnSkapQRCode.Size = new System.Drawing.Size(146, 23);
-            this.btnSkapQRCode.TabIndex = 10;
-            this.btnSkapQRCode.Text = "Skapa turordningslista";
-            this.btnSkapQRCode.UseVisualStyleBackColor = true;
-            this.btnSkapQRCode.Click += new System.EventHandler(this.btnSkapTurordningslista_Click);
+            this.btnSkapaTurordningslista.Location = new System.Drawing.Point(695, 503);
+            this.btnSkapaTurordningslista.Name = "btnSkapaTurordningslista";
+            this.btnSkapaTurordningslista.Size = new System.Drawing.Size(146, 23);
+            this.btnSkapaTurordningslista.TabIndex = 10;
+            this.btnSkapaTurordningslista.Text = "Skapa turordningslista";
+            this.btnSkapaTurordningslista.UseVisualStyleBackColor = true;
+            this.btnSkapaTurordningslista.Click += new System.EventHandler(this.btnSkapTurordningslista_Click);
             // 
             // lblAntal
             // 
@@ -225,7 +225,7 @@ namespace DRAVATRO
             this.Controls.Add(this.btnTeckningslista);
             this.Controls.Add(this.lblAntalFiltrerade);
             this.Controls.Add(this.lblAntal);
-            this.Controls.Add(this.btnSkapQRCode);
+            this.Controls.Add(this.btnSkapaTurordningslista);
             this.Controls.Add(this.lblMatrikel);
             this.Controls.Add(this.lblFiltrera);
             this.Controls.Add(this.tbFiltrera);
@@ -251,7 +251,7 @@ namespace DRAVATRO
         private System.Windows.Forms.TextBox tbFiltrera;
         private System.Windows.Forms.Label lblFiltrera;
         private System.Windows.Forms.Label lblMatrikel;
-        private System.Windows.Forms.Button btnSkapQRCode;
+        private System.Windows.Forms.Button btnSkapaTurordningslista;
         private System.Windows.Forms.Label lblAntal;
         private System.Windows.Forms.Label lblAntalFiltrerade;
         private System.Windows.Forms.Label lblTeckningslista;

@@ -198,15 +198,15 @@ namespace DRAVATRO
                 System.IO.Directory.CreateDirectory(path);
             }
 
-            List<List<string>> bla = new List<List<string>>();
-            List<string> ba = new List<string>();
+            List<List<string>> rader = new List<List<string>>();
+            List<string> rubrikrad = new List<string>();
             // The first column, Tidpunkt, is written empty on every data row.
-            ba.Add("Tidpunkt");
+            rubrikrad.Add("Tidpunkt");
             foreach(int x in valdaFalt)
             {
-                ba.Add(rh.HamtaVarde(rh.Range[0], x));
+                rubrikrad.Add(rh.HamtaVarde(rh.Range[0], x));
             }
-            bla.Add(ba);
+            rader.Add(rubrikrad);
             
             string datum = string.Empty;
             bool idag = false;
@@ -214,7 +214,7 @@ namespace DRAVATRO
             {
                 for (int i = 0; i < gwMedlemmar.Rows.Count; i++)
                 {
-                    List<string> brad = new List<string>();
+                    List<string> listrad = new List<string>();
                     string rdatum = (string)gwMedlemmar.Rows[i].Cells[0].Value;
                     if (string.IsNullOrEmpty(datum))
                     {
@@ -233,22 +233,22 @@ namespace DRAVATRO
                     // row.
                     if (rad != null)
                     {
-                        brad.Add("");
+                        listrad.Add("");
                         // Hämta data för kryssade fält.
                         foreach(int y in valdaFalt)
                         {
-                            brad.Add(rad[y] ?? "");
+                            listrad.Add(rad[y] ?? "");
                         }
 
-                        bla.Add(brad);
+                        rader.Add(listrad);
                     }
                 }
             });
 
-            string[][] ignat = new string[bla.Count][];
-            for(int u = 0; u < bla.Count; u++)
+            string[][] range = new string[rader.Count][];
+            for(int u = 0; u < rader.Count; u++)
             {
-                ignat[u] = bla[u].ToArray();
+                range[u] = rader[u].ToArray();
             }
 
             ExcelWorksheet[] xw = new ExcelWorksheet[1];
@@ -257,7 +257,7 @@ namespace DRAVATRO
             string datumstr = idag ? DateTime.Now.ToString("yyyyMMdd_HHmm") : datum;
             string typ = (bool)Invoke(new Func<bool>(() => cbxSlamkrypare.Checked)) ? "Slamkrypare" : "Trailer";
             string worksheetname = idag ? "Turordningslista" : datum + " " + typ;
-            xw[0] = new ExcelWorksheet { Range = ignat, Namn = worksheetname };
+            xw[0] = new ExcelWorksheet { Range = range, Namn = worksheetname };
 
             string filename = string.Format("{0}{1}{2} {3}.xlsx", path, System.IO.Path.DirectorySeparatorChar, datumstr, typ);
             ExcelUtil.getInstance().SparaSomExcel(filename, xw);

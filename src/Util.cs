@@ -178,13 +178,13 @@ namespace DRAVATRO
 				{
 					// ConfigSetting is a struct, so this is a copy; the new value sticks because
 					// this copy is what gets added.
-					ConfigSetting utvidg = settings[i];
-					if (utvidg.Key == key)
+					ConfigSetting setting = settings[i];
+					if (setting.Key == key)
 					{
-						utvidg.Value = value;
+						setting.Value = value;
 						bFound = true;
 					}
-					newsettings.Add(utvidg);
+					newsettings.Add(setting);
 				}
 				if (!bFound)
 				{

@@ -56,7 +56,7 @@ namespace DRAVATRO.Tests
                 SlappTangent(filter);
                 Assert.Equal("3", Kontroll<Label>(form, "lblAntalFiltrerade").Text);
 
-                Klicka(form, "btnSkapQRCode");
+                Klicka(form, "btnSkapaTurordningslista");
                 string lista = Path.Combine(Path.GetDirectoryName(matrikel), "Turordningslistor", "2026-05-01 Slamkrypare.xlsx");
                 VantaTills(() => File.ReadAllText(oppnat).Contains(lista));
 
