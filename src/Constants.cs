@@ -48,7 +48,7 @@ namespace DRAVATRO
         internal static string POSTADRESS = "Stad";
 
         // Font för excelutskrifterna
-        internal static string EXCEL_FONT_NAME = "Mic Shell Dlg";
+        internal static string EXCEL_FONT_NAME = "MS Shell Dlg";
         /// <summary>
         /// Font size in points, used together with EXCEL_FONT_NAME.
         /// </summary>
